@@ -286,7 +286,7 @@ namespace AlsaVo
 				double dStart = dly.GetChogadiaStart(i);
 				// Entries 1 to 8 are the daytime segments and use the day span; entries 9 to 16
 				// use the night span.
-				double dEnd = dStart + (i <= 8 ? dayCh : rCyc);
+				double dEnd = Functions.Expunger(dStart + (i <= 8 ? dayCh : rCyc), 24);
 				c.Effect = GetChogEffectText(c.ChogadiaName);
 				// The hour stays on a 24-hour clock; only the AM/PM suffix is picked from it, with
 				// 12 and above counted as PM.
@@ -360,7 +360,7 @@ namespace AlsaVo
 				double dStart = dly.GetHoraStart(i);
 				// Entries 1 to 12 are daytime horas and use the day span; entries 13 to 24 use the
 				// night span.
-				double dEnd = dStart + (i <= 12 ? dayHr : rCyc);
+				double dEnd = Functions.Expunger(dStart + (i <= 12 ? dayHr : rCyc), 24);
 				h.Effect = GetHoraEffectText(h.HoraName);
 				h.StartTime = Functions.DecToDeg(dStart) + (dStart >= 12 ? " PM" : " AM");
 				h.EndTime = Functions.DecToDeg(dEnd) + (dEnd >= 12 ? " PM" : " AM");
@@ -425,6 +425,8 @@ namespace AlsaVo
 		{
 			Calculation boyCalc = new Calculation(boyDet, RahuMeanTrue.Mean, ayan);
 			Calculation girlCalc = new Calculation(girlDet, RahuMeanTrue.Mean, ayan);
+			boyCalc.Calculate();
+			girlCalc.Calculate();
 			Marriage m = new Marriage(new BasicAstroFactors(boyCalc), new BasicAstroFactors(girlCalc));
 			return m;
 		}
