@@ -253,7 +253,7 @@ namespace AlsaVo
 				case "CAPRICORN":
 				case "TAURUS":
 				case "VIRGO":
-					return "Earth";
+					return "EARTH";
 				default:
 					return "";
 			}
@@ -380,9 +380,9 @@ namespace AlsaVo
 				case Hora.Surya:
 					return "Trade, medicine, learning, astrology, technology.";
 				case Hora.Shani:
-					return "Property, romance, ornaments, art.";
-				case Hora.Shukra:
 					return "Labor, Iron, Oil.";
+				case Hora.Shukra:
+					return "Property, romance, ornaments, art.";
 				case Hora.Chandra:
 					return "Politics, court, buying-selling, adventure.";
 				case Hora.Guru:

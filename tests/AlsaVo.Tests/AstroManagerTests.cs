@@ -135,6 +135,7 @@ namespace AlsaVo.Tests
 			Assert.Equal(24, h.Length);
 			Assert.Equal(Hora.Chandra, h[0].HoraName);
 			Assert.Equal(Hora.Shukra, h[12].HoraName);
+			Assert.Equal("Property, romance, ornaments, art.", h[12].Effect);
 			Assert.StartsWith("17:4", h[12].StartTime);
 			Assert.Matches(@"^0:30:\d\d AM$", h[17].EndTime);
 		}
@@ -193,7 +194,7 @@ namespace AlsaVo.Tests
 				Assert.Equal(((int)s + 1).ToString(), AstroManager.GetRashiNum(s.ToString()));
 			Assert.Equal("0", AstroManager.GetRashiNum("Ophiuchus"));
 			Assert.Equal("FIRE", AstroManager.GetSignElem("leo"));
-			Assert.Equal("Earth", AstroManager.GetSignElem("Virgo"));
+			Assert.Equal("EARTH", AstroManager.GetSignElem("Virgo"));
 			Assert.Equal(6, AstroManager.GetHouseCount(10, 3));
 			Assert.Equal(8, AstroManager.GetHouseCount(3, 10));
 			Assert.Equal(1, AstroManager.GetHouseCount(4, 4));
