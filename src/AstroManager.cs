@@ -16,8 +16,7 @@ namespace AlsaVo
 		{
 			Calculation cc = new Calculation(bd,RahuMeanTrue.Mean,ayan);
 			cc.Calculate();
-			BasicAstroFactors bf = new BasicAstroFactors(cc);
-			return bf;
+			return new BasicAstroFactors(cc);
 		}
 
 		public static BasicAstroFactors CalculatePlanets(DateTime date,double GMTDiff,double longi,LongitudeEastWest longDir,double lat,LatitudeNorthSouth latDir,AyanamshName ayan)
@@ -308,8 +307,7 @@ namespace AlsaVo
 			double lat = double.Parse(latitude.Substring(0, latitude.Length - 1));
 			LongitudeEastWest longDir = longitude.Substring(longitude.Length - 1) == "E" ? LongitudeEastWest.East : LongitudeEastWest.West;
 			LatitudeNorthSouth latDir = latitude.Substring(latitude.Length - 1) == "N" ? LatitudeNorthSouth.North : LatitudeNorthSouth.South;
-			ChogInfo[] chg = GetChogadiaForDay(date, GMTDiff, lng, longDir, lat, latDir, place, ayan);
-			return chg;
+			return GetChogadiaForDay(date, GMTDiff, lng, longDir, lat, latDir, place, ayan);
 		}
 
 		/// <summary>
@@ -394,10 +392,9 @@ namespace AlsaVo
 
 		public static string GetRahuKaalForDay(DateTime date,double GMTDiff,double longi,LongitudeEastWest longDir,double lat,LatitudeNorthSouth latDir, string place, AyanamshName ayan)
 		{
-			double hr = 0;
 			BasicAstroFactors bf = CalculatePlanets(date, GMTDiff, longi, longDir, lat, latDir, ayan);
 			Daily dly = new Daily(bf);
-			hr = dly.GetRahuKaalStart();
+			double hr = dly.GetRahuKaalStart();
 			// Unlike the Panchang fields, the span is worked out from sunrise and sunset converted
 			// with TimeToDec.
 			double dEnd = hr + dly.GetRahuKaalSpan(Functions.TimeToDec(bf.SunriseTime), Functions.TimeToDec(bf.SunsetTime));
@@ -413,8 +410,7 @@ namespace AlsaVo
 			double lat = double.Parse(latitude.Substring(0, latitude.Length - 1));
 			LongitudeEastWest longDir = longitude.Substring(longitude.Length - 1) == "E" ? LongitudeEastWest.East : LongitudeEastWest.West;
 			LatitudeNorthSouth latDir = latitude.Substring(latitude.Length - 1) == "N" ? LatitudeNorthSouth.North : LatitudeNorthSouth.South;
-			string hr = GetRahuKaalForDay(date, GMTDiff, lng, longDir, lat, latDir, place, ayan);
-			return hr;
+			return GetRahuKaalForDay(date, GMTDiff, lng, longDir, lat, latDir, place, ayan);
 		}
 
 		/// <summary>
@@ -427,8 +423,7 @@ namespace AlsaVo
 			Calculation girlCalc = new Calculation(girlDet, RahuMeanTrue.Mean, ayan);
 			boyCalc.Calculate();
 			girlCalc.Calculate();
-			Marriage m = new Marriage(new BasicAstroFactors(boyCalc), new BasicAstroFactors(girlCalc));
-			return m;
+			return new Marriage(new BasicAstroFactors(boyCalc), new BasicAstroFactors(girlCalc));
 		}
 
 		/// <summary>
@@ -514,8 +509,7 @@ namespace AlsaVo
 		/// </summary>
 		public static Sign GetTodayRashi()
 		{
-			Panchang pp = GetPanchang(new DateTime(DateTime.Now.Year,DateTime.Now.Month,DateTime.Now.Day,5,30,0), 5.3, 77.12, LongitudeEastWest.East, 28.36, LatitudeNorthSouth.North, "New Delhi", AyanamshName.Lahiri);
-			return pp.Rashi;
+			return GetPanchang(new DateTime(DateTime.Now.Year,DateTime.Now.Month,DateTime.Now.Day,5,30,0), 5.3, 77.12, LongitudeEastWest.East, 28.36, LatitudeNorthSouth.North, "New Delhi", AyanamshName.Lahiri).Rashi;
 		}
 
 		public struct PanchInfo
