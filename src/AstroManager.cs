@@ -2,6 +2,7 @@ using Calculator202x.Calculator;
 using HoroCalc202x;
 using HoroCalc202x.CalcManager;
 using System;
+using System.Collections.Generic;
 
 namespace AlsaVo
 {
@@ -35,7 +36,7 @@ namespace AlsaVo
 			bd.Seconds = date.Second;
 			// Gender is fixed here because these callers need only positions, not a native's
 			// profile.
-			bd.Gender = Calculator202x.Calculator.Gender.Male;
+			bd.Gender = Gender.Male;
 			bd.Year = date.Year;
 			bd.GMTDiff = GMTDiff;
 			return CalculatePlanets(bd,ayan);
@@ -450,26 +451,26 @@ namespace AlsaVo
 
 		public struct NumLuck
 		{
-			public System.Collections.Generic.List<int> LuckyNums;
-			public System.Collections.Generic.List<int> UnluckyNums;
+			public List<int> LuckyNums;
+			public List<int> UnluckyNums;
 		}
 
 		/// <summary>
 		/// A new dictionary is built on every call, so callers may change it freely. Keys run 1 to
 		/// 9. Key 5 has every digit lucky, and its unlucky list holds only 0.
 		/// </summary>
-		public static System.Collections.Generic.Dictionary<int,NumLuck> GetLuck()
+		public static Dictionary<int,NumLuck> GetLuck()
 		{
-			System.Collections.Generic.Dictionary<int, NumLuck> ret = new System.Collections.Generic.Dictionary<int, NumLuck>();
-			ret.Add(1, new NumLuck() { LuckyNums = new System.Collections.Generic.List<int>() { 1, 3, 4, 5, 7, 9 }, UnluckyNums = new System.Collections.Generic.List<int>() { 2, 6, 8 } });
-			ret.Add(2, new NumLuck() { LuckyNums = new System.Collections.Generic.List<int>() { 2, 4, 6, 9 }, UnluckyNums = new System.Collections.Generic.List<int>() { 1, 3, 5, 7, 8 } });
-			ret.Add(3, new NumLuck() { LuckyNums = new System.Collections.Generic.List<int>() { 1, 3, 5, 6, 7, 8, 9 }, UnluckyNums = new System.Collections.Generic.List<int>() { 2, 4 } });
-			ret.Add(4, new NumLuck() { LuckyNums = new System.Collections.Generic.List<int>() { 1, 2, 4, 5, 7, 8, 9 }, UnluckyNums = new System.Collections.Generic.List<int>() { 3, 6 } });
-			ret.Add(5, new NumLuck() { LuckyNums = new System.Collections.Generic.List<int>() { 1, 2, 3, 4, 5, 6, 7, 8, 9 }, UnluckyNums = new System.Collections.Generic.List<int>() { 0 } });
-			ret.Add(6, new NumLuck() { LuckyNums = new System.Collections.Generic.List<int>() { 1, 3, 4, 5, 7, 8 }, UnluckyNums = new System.Collections.Generic.List<int>() { 2, 6, 9 } });
-			ret.Add(7, new NumLuck() { LuckyNums = new System.Collections.Generic.List<int>() { 2, 3, 6, 9 }, UnluckyNums = new System.Collections.Generic.List<int>() { 1, 4, 5, 7, 8 } });
-			ret.Add(8, new NumLuck() { LuckyNums = new System.Collections.Generic.List<int>() { 1, 3, 4, 5, 7, 8, 9 }, UnluckyNums = new System.Collections.Generic.List<int>() { 2, 6 } });
-			ret.Add(9, new NumLuck() { LuckyNums = new System.Collections.Generic.List<int>() { 1, 2, 3, 4, 6, 7 }, UnluckyNums = new System.Collections.Generic.List<int>() { 5, 8 } });
+			Dictionary<int, NumLuck> ret = new Dictionary<int, NumLuck>();
+			ret.Add(1, new NumLuck() { LuckyNums = new List<int>() { 1, 3, 4, 5, 7, 9 }, UnluckyNums = new List<int>() { 2, 6, 8 } });
+			ret.Add(2, new NumLuck() { LuckyNums = new List<int>() { 2, 4, 6, 9 }, UnluckyNums = new List<int>() { 1, 3, 5, 7, 8 } });
+			ret.Add(3, new NumLuck() { LuckyNums = new List<int>() { 1, 3, 5, 6, 7, 8, 9 }, UnluckyNums = new List<int>() { 2, 4 } });
+			ret.Add(4, new NumLuck() { LuckyNums = new List<int>() { 1, 2, 4, 5, 7, 8, 9 }, UnluckyNums = new List<int>() { 3, 6 } });
+			ret.Add(5, new NumLuck() { LuckyNums = new List<int>() { 1, 2, 3, 4, 5, 6, 7, 8, 9 }, UnluckyNums = new List<int>() { 0 } });
+			ret.Add(6, new NumLuck() { LuckyNums = new List<int>() { 1, 3, 4, 5, 7, 8 }, UnluckyNums = new List<int>() { 2, 6, 9 } });
+			ret.Add(7, new NumLuck() { LuckyNums = new List<int>() { 2, 3, 6, 9 }, UnluckyNums = new List<int>() { 1, 4, 5, 7, 8 } });
+			ret.Add(8, new NumLuck() { LuckyNums = new List<int>() { 1, 3, 4, 5, 7, 8, 9 }, UnluckyNums = new List<int>() { 2, 6 } });
+			ret.Add(9, new NumLuck() { LuckyNums = new List<int>() { 1, 2, 3, 4, 6, 7 }, UnluckyNums = new List<int>() { 5, 8 } });
 			return ret;
 		}
 
