@@ -278,7 +278,7 @@ namespace AlsaVo
 			double dayCh = dly.GetChogadiaSpan(1);
 			// Night segments share whatever the day segments leave of 24 hours, eight ways. For
 			// example, a day span of 1.6 h gives (24 - 12.8) / 8 = 1.4 h per night segment.
-			double rCyc = (24 - (dayCh * 8)) / 8;
+			double nightCh = (24 - (dayCh * 8)) / 8;
 			for (int i = 1; i <= 16; i++)
 			{
 				ChogInfo c = new ChogInfo();
@@ -286,7 +286,7 @@ namespace AlsaVo
 				double dStart = dly.GetChogadiaStart(i);
 				// Entries 1 to 8 are the daytime segments and use the day span; entries 9 to 16
 				// use the night span.
-				double dEnd = Functions.Expunger(dStart + (i <= 8 ? dayCh : rCyc), 24);
+				double dEnd = Functions.Expunger(dStart + (i <= 8 ? dayCh : nightCh), 24);
 				c.Effect = GetChogEffectText(c.ChogadiaName);
 				// The hour stays on a 24-hour clock; only the AM/PM suffix is picked from it, with
 				// 12 and above counted as PM.
@@ -351,7 +351,7 @@ namespace AlsaVo
 			double dayHr = dly.GetHoraSpan(1);
 			// Night horas split the remainder of 24 hours twelve ways. For example, a day hora of
 			// 1.1 h gives (24 - 13.2) / 12 = 0.9 h.
-			double rCyc = (24 - (dayHr * 12)) / 12;
+			double nightHr = (24 - (dayHr * 12)) / 12;
 			for (int i = 1; i <= 24; i++)
 			{
 				HoraInfo h = new HoraInfo();
@@ -359,7 +359,7 @@ namespace AlsaVo
 				double dStart = dly.GetHoraStart(i);
 				// Entries 1 to 12 are daytime horas and use the day span; entries 13 to 24 use the
 				// night span.
-				double dEnd = Functions.Expunger(dStart + (i <= 12 ? dayHr : rCyc), 24);
+				double dEnd = Functions.Expunger(dStart + (i <= 12 ? dayHr : nightHr), 24);
 				h.Effect = GetHoraEffectText(h.HoraName);
 				h.StartTime = Functions.DecToDeg(dStart) + (dStart >= 12 ? " PM" : " AM");
 				h.EndTime = Functions.DecToDeg(dEnd) + (dEnd >= 12 ? " PM" : " AM");
@@ -493,8 +493,8 @@ namespace AlsaVo
 			// GetDegreesText must yield at least three colon-separated parts, or the indexing
 			// below throws.
 			string[] hSplit = BasicAstroFactors.GetDegreesText(Functions.Expunger(Basics.CalcBase.GetKPHouse(hNum), 30)).Split(':');
-			string mmString = hSplit[0] + "° " + hSplit[1] + "\' " + hSplit[2] + "\"";
-			h.Cusp = BasicAstroFactors.GetDegreeSign(Basics.CalcBase.GetKPHouse(hNum)).ToString() + " " + mmString;
+			string cuspDegrees = hSplit[0] + "° " + hSplit[1] + "\' " + hSplit[2] + "\"";
+			h.Cusp = BasicAstroFactors.GetDegreeSign(Basics.CalcBase.GetKPHouse(hNum)).ToString() + " " + cuspDegrees;
 			string SNSS = Basics.GetSignLord(Basics.GetSign(Basics.CalcBase.GetKPHouse(hNum))).ToString().Substring(0, 2);
 			SNSS += "-" + Basics.GetNakshatraLord(BasicAstroFactors.GetNakshatra(Basics.CalcBase.GetKPHouse(hNum))).ToString().Substring(0, 2);
 			Krishnamurthy kp = new Krishnamurthy(Basics);
